@@ -1,0 +1,1 @@
+<%@ WebHandler Class="TV4Home.WebInterface.UI.GetTVProgramsSearchDescription" %>
