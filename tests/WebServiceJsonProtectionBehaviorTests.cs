@@ -32,7 +32,7 @@ public class WebServiceJsonProtectionBehaviorTests
     [Fact]
     public void RefusesMissingOrWrongCredentials()
     {
-        foreach (string authorization in new[] { null, Basic("user:pass:word", "basic "), Basic("userpass:word"), Basic("user:wrong") })
+        foreach (string authorization in new[] { null, Basic("user:pass:word", "basic "), Basic("userpassword"), Basic("user:wrong") })
         {
             Assert.Throws<InvalidOperationException>(() => Call(authorization));
         }
